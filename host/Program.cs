@@ -94,7 +94,7 @@ public class Session
     }
 
     /// <summary>What the renderer would show: each GUI control, each enabled GUIText, the enabled cameras.</summary>
-    static string Screen()
+    public static string Screen()
     {
         var lines = new List<string> { "screen:" };
         lines.AddRange(GUI.Controls.Select(c => "  " + c));
@@ -133,6 +133,12 @@ public class Session
         return s;
     }
 
+    static void Print(string text)
+    {
+        if (text.Length > 0)
+            Console.WriteLine(text);
+    }
+
     static void Main()
     {
         var session = new Session();
@@ -142,7 +148,7 @@ public class Session
         {
             try
             {
-                Console.WriteLine(session.Run(line));
+                Print(session.Run(line));
             }
             catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is NullReferenceException)
             {

@@ -102,7 +102,7 @@ public static class Scenes
         Obj("Blade3", 0, 0, 0, deck.sisterBlades);
 
         LevelTwo level = Obj("LevelTwo", 0, 0, 0).AddComponent<LevelTwo>();
-        level.doneText = deck.doneText = DoneText("");
+        level.doneText = deck.doneText = DoneText("DONE!");
         level.winCam = View("WinCamera", 0, 10, -10, null).GetComponent<Camera>();
         level.winCam.enabled = false;
         level.winAnim = level.winCam.gameObject.AddComponent<Animation>();
@@ -149,8 +149,9 @@ public static class Scenes
         laptopObject.layer = Grabbable;
         Box(laptopObject, 1, 0.1f, 0.8f);
         laptopObject.AddComponent<Thing>().isLaptop = true;
-        Laptop laptop = laptopObject.AddComponent<Laptop>();
+        // The bag fills itself in its Start, which must come before the laptop's first draw from it.
         laptopObject.AddComponent<ShuffleBag>();
+        Laptop laptop = laptopObject.AddComponent<Laptop>();
         laptop.laptopCamera = View("LaptopCamera", 0, 0.6f, -0.5f, laptopObject.transform).GetComponent<Camera>();
         laptop.laptopCamera.enabled = false;
         laptop.screen = Obj("Screen", 0, 0.3f, 0.4f, laptopObject.transform).transform;

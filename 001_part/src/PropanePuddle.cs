@@ -31,5 +31,7 @@ public class PropanePuddle : MonoBehaviour {
 
         Debug.Log("Kaboom!");
         fireSpawned = true;
+        Object.Instantiate(firePrefab, transform.position, Quaternion.identity);
+        (FindObjectOfType(typeof(LevelTwo)) as LevelTwo).GrassCaughtFire();
     }
 }
