@@ -155,5 +155,8 @@ public class Session
                 Console.WriteLine("error: " + e.Message);
             }
         }
+        // The end of input closes the player as a quit does.
+        Engine.Output = Console.WriteLine;
+        Application.Quit();
     }
 }
