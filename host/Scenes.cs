@@ -158,7 +158,7 @@ public static class Scenes
         laptop.screen.gameObject.AddComponent<Renderer>();
         laptop.winTexture = new Texture2D { name = "NoErrors" };
         laptop.windowsLikeSkin = new GUISkin();
-        laptop.doneText = DoneText("");
+        laptop.doneText = DoneText("I don't see any errors.");
         string[,] questions =
         {
             { "Which symbol ends a statement?", ";", ":" },
