@@ -40,6 +40,14 @@ public class Game
         return Run("click continue", "click post-jam", "click post-jam >>>", "click " + job, "click play");
     }
 
+    /// <summary>A new game in a post-jam job's level, through its "play" button.</summary>
+    public static Game InLevel(string job, int scene)
+    {
+        var game = new Game();
+        Xunit.Assert.Contains("scene: " + scene, game.Play(job));
+        return game;
+    }
+
     public string Screen { get { return Session.Screen(); } }
     public bool Ended { get { return session.Ended; } }
 

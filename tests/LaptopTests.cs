@@ -6,9 +6,7 @@ public class LaptopTests
 {
     static Game Level()
     {
-        var game = new Game();
-        Assert.Contains("scene: 3", game.Play("Help me fix my jam game"));
-        return game;
+        return Game.InLevel("Help me fix my jam game", 3);
     }
 
     static string Answer(Game game, bool correct)

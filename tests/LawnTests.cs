@@ -8,8 +8,7 @@ public class LawnTests
 {
     static Game Level(bool ride = true)
     {
-        var game = new Game();
-        Assert.Contains("scene: 2", game.Play("Mow a lawn"));
+        Game game = Game.InLevel("Mow a lawn", 2);
         if (ride)
             game.Run("move Player 0 1 -21.6");
         return game;

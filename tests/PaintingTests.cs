@@ -5,9 +5,7 @@ public class PaintingTests
 {
     static Game Level()
     {
-        var game = new Game();
-        Assert.Contains("scene: 1", game.Play("Paint a room"));
-        return game;
+        return Game.InLevel("Paint a room", 1);
     }
 
     [Fact]
