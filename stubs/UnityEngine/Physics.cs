@@ -72,14 +72,12 @@ namespace UnityEngine
     {
         public Collider collider;
         public ContactPoint[] contacts;
-        public Vector3 relativeVelocity;
     }
 
     public struct RaycastHit
     {
         public Collider collider;
         public float distance;
-        public Vector3 point;
         public Transform transform { get { return collider.transform; } }
     }
 
@@ -156,8 +154,8 @@ namespace UnityEngine
             b.Bounds(out bmin, out bmax);
             var contact = new ContactPoint { point = (Max(amin, bmin) + Min(amax, bmax)) * 0.5f };
             Vector3 relative = (ra ? ra.velocity : Vector3.zero) - (rb ? rb.velocity : Vector3.zero);
-            a.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = b, contacts = new[] { contact }, relativeVelocity = relative });
-            b.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = a, contacts = new[] { contact }, relativeVelocity = -relative });
+            a.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = b, contacts = new[] { contact } });
+            b.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = a, contacts = new[] { contact } });
 
             foreach (Joint joint in Engine.SceneObjects().SelectMany(g => g.components.OfType<Joint>()).ToList())
             {
@@ -210,7 +208,7 @@ namespace UnityEngine
                     miss = near > far;
                 }
                 if (!miss && near < hit.distance)
-                    hit = new RaycastHit { collider = c, distance = near, point = ray.origin + ray.direction * near };
+                    hit = new RaycastHit { collider = c, distance = near };
             }
             return hit.collider != null;
         }

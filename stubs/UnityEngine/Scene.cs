@@ -58,16 +58,11 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         public AnimationClip clip;
-        public bool isPlaying;
         readonly AnimationState state = new AnimationState();
 
         public AnimationState this[string clipName] { get { return state; } }
 
-        public void Play()
-        {
-            isPlaying = true;
-            state.time = 0f;
-        }
+        public void Play() { state.time = 0f; }
     }
 
     public class Terrain : Behaviour
