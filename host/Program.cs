@@ -41,9 +41,10 @@ public class Session
                 Frames(2);
                 break;
             case "key":
-                Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true));
+                var key = (KeyCode)Enum.Parse(typeof(KeyCode), rest, true);
+                Input.PressKey(key);
                 Frames(1);
-                Input.ReleaseKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true));
+                Input.ReleaseKey(key);
                 Frames(1);
                 break;
             case "mouse":
