@@ -153,12 +153,14 @@ public class PaintingTests
             pob.UpdateNeedsListAndEnable(pob);
         game.Run("wait 0.02");
         Assert.Equal(LevelOne.State.levelWon, level.state);
+        float timeAtFinish = level.playTime;
         game.Run("wait 1.46");
         Assert.Equal(LevelOne.State.levelWon, level.state);
         game.Run("wait 0.06");
         Assert.Equal(LevelOne.State.done, level.state);
         Assert.DoesNotContain("scene: 0", game.Run("wait 4.14"));
         Assert.Contains("scene: 0", game.Run("wait 0.1"));
+        Assert.Equal(timeAtFinish, Menu.levelOneInfo.timeTaken);
     }
 
     [Fact]

@@ -26,7 +26,10 @@ public class LevelOne : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		playTime += Time.deltaTime * 0.75f;
+		// The timer stops once painting is finished and the ending steps start.
+		if( state == State.unbeaten ) {
+			playTime += Time.deltaTime * 0.75f;
+		}
 	
 		if( PaintOnBrush.needsPaintList.Count <= 0 ) {
 			doneText.enabled = true;

@@ -333,9 +333,10 @@ public class Menu : MonoBehaviour
                         {
                             currentNearbyLink = linkCount;
                             nearbyLinks[linkCount].visited = true;
-                            // Returning in mid-draw leaves the layout areas open. This skips the
+                            // The layout area is closed before returning. This skips the
                             // rest of this GUI event after the list-driving index changes, and the
                             // next event draws the new selection in full.
+                            GUILayout.EndArea();
                             return;
                         }
 
