@@ -105,8 +105,7 @@ public class RidingLawnmower : MonoBehaviour {
         // hidden while seated.
         player.motor.canControl = false;
         playerOnboard = true;
-        // Same value as playerOnMowerLayer.
-        player.gameObject.layer = 12;
+        player.gameObject.layer = playerOnMowerLayer;
         player.transform.parent = transform;
         player.transform.localRotation = Quaternion.identity;
         player.GetComponent<MouseLook>().limitRotationX = true;
