@@ -181,9 +181,8 @@ public class Menu : MonoBehaviour
 
         if(timeTaken >= 60)
         {
-            // The int cast is redundant after FloorToInt. Any minute count above 1 uses the
-            // plural.
-            int numOfMinutes = (int)(Mathf.FloorToInt(timeTaken/60.0f));
+            // Any minute count above 1 uses the plural.
+            int numOfMinutes = Mathf.FloorToInt(timeTaken/60.0f);
 
             if (numOfMinutes > 1)
             {
@@ -1142,9 +1141,7 @@ public class Menu : MonoBehaviour
                 // label wraps.
                 float textHeight = creditsTextStyle.CalcHeight(new GUIContent("Test`121234@!#$!@%^pQq`_"), creditsWidth);
 
-                string s = creditsText;
-
-                string[] lines = s.Split(new char[] {'\n'}); 
+                string[] lines = creditsText.Split(new char[] {'\n'}); 
 
                 foreach(string line in lines)
                 {
@@ -1152,7 +1149,7 @@ public class Menu : MonoBehaviour
 
                     // Lines without links are drawn as they are. Only a found link replaces the
                     // line with its tag-free version.
-                    string strippedString = line.Clone() as string;
+                    string strippedString = line;
                         if(firstInfo.nextLink.name.Length > 0)
                         {
                             strippedString = firstInfo.strippedString;
@@ -1235,7 +1232,7 @@ public class Menu : MonoBehaviour
         StripLinkReturnInfo output = new StripLinkReturnInfo();
         output.nextLink = new InternetLink();
 
-        string remaining = input.Clone() as string;
+        string remaining = input;
         // The test here lacks the opening quote but the search below includes it. A line holding
         // <a href= without a quote gives firstIndex -1, and the Substring call then throws.
         if(remaining.Contains("<a href="))
