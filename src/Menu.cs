@@ -103,8 +103,8 @@ public class Menu : MonoBehaviour
     /// </summary>
     public static int levelJustPlayed = 0;
     /// <summary>
-    /// Build-scene indices that the play buttons load. Changing the build order means updating
-    /// these and the hard-coded replay indices.
+    /// Build-scene indices that the play and replay buttons load. Changing the build order means
+    /// updating these and the levelJustPlayed values that the levels set.
     /// </summary>
     public int postJamPaintingLevel = 1;
     public int postJamLawnMowerLevel = 2;
@@ -1070,9 +1070,8 @@ public class Menu : MonoBehaviour
 
                     if(playLevelsConsecutively)
                     {
-                        // Scene 1 is the first level of the three-in-a-row run. This is a
-                        // hard-coded index, not postJamPaintingLevel.
-                        Application.LoadLevel(1);
+                        // The three-in-a-row run starts again from its first level.
+                        Application.LoadLevel(postJamPaintingLevel);
                     }
                     else
                     {
