@@ -991,32 +991,32 @@ public class Menu : MonoBehaviour
                 // info was never filled in this session, which shows 0.00 seconds.
                 if(playLevelsConsecutively)
                 {
-                    string secondSolutionWord = "didn't employ";
+                    string tenSecondSolutionWord = "didn't employ";
                     if(levelOneInfo.tenSecondSolutionFound) 
-                        secondSolutionWord = "employed";
+                        tenSecondSolutionWord = "employed";
                     GUILayout.Label("Painting a room:", jobPageTextBold);
-                    GUILayout.Label("You finished the job in " + TimeString(levelOneInfo.timeTaken) + ".\nYou " + secondSolutionWord + " a ten-second solution.", jobPageText);
+                    GUILayout.Label("You finished the job in " + TimeString(levelOneInfo.timeTaken) + ".\nYou " + tenSecondSolutionWord + " a ten-second solution.", jobPageText);
                     GUILayout.Space(10);
 
-                    secondSolutionWord = "didn't employ";
+                    tenSecondSolutionWord = "didn't employ";
                     if(levelTwoInfo.tenSecondSolutionFound) 
-                        secondSolutionWord = "employed";
+                        tenSecondSolutionWord = "employed";
                     GUILayout.Label("Mowing a lawn:", jobPageTextBold);
-                    GUILayout.Label("You finished the job in " + TimeString(levelTwoInfo.timeTaken) + ".\nYou " + secondSolutionWord + " a ten-second solution.", jobPageText);
+                    GUILayout.Label("You finished the job in " + TimeString(levelTwoInfo.timeTaken) + ".\nYou " + tenSecondSolutionWord + " a ten-second solution.", jobPageText);
                     GUILayout.Space(10);
 
-                    secondSolutionWord = "didn't employ";
+                    tenSecondSolutionWord = "didn't employ";
                     if(levelThreeInfo.tenSecondSolutionFound) 
-                        secondSolutionWord = "employed";
+                        tenSecondSolutionWord = "employed";
                     GUILayout.Label("Fixing a jam-game:", jobPageTextBold);
-                    GUILayout.Label("You finished the job in " + TimeString(levelThreeInfo.timeTaken) + ".\nYou " + secondSolutionWord + " a ten-second solution.", jobPageText);
+                    GUILayout.Label("You finished the job in " + TimeString(levelThreeInfo.timeTaken) + ".\nYou " + tenSecondSolutionWord + " a ten-second solution.", jobPageText);
                     GUILayout.Space(20);
                 }
                 else
                 {
                     string levelName = string.Empty;
                     float timeTaken = 0;
-                    bool secondSolutionFound = false;
+                    bool tenSecondSolutionFound = false;
 
                     // An unknown levelJustPlayed leaves an empty name and 0.00 seconds instead of
                     // failing.
@@ -1025,31 +1025,31 @@ public class Menu : MonoBehaviour
                     case 1:
                         levelName = "Painting a room:";
                         timeTaken = levelOneInfo.timeTaken;
-                        secondSolutionFound = levelOneInfo.tenSecondSolutionFound;
+                        tenSecondSolutionFound = levelOneInfo.tenSecondSolutionFound;
                         break;
 
                     case 2:
                         levelName = "Mowing a lawn:";
                         timeTaken = levelTwoInfo.timeTaken;
-                        secondSolutionFound = levelTwoInfo.tenSecondSolutionFound;
+                        tenSecondSolutionFound = levelTwoInfo.tenSecondSolutionFound;
                         break;
 
                     case 3:
                         levelName = "Fixing a jam-game:";
                         timeTaken = levelThreeInfo.timeTaken;
-                        secondSolutionFound = levelThreeInfo.tenSecondSolutionFound;
+                        tenSecondSolutionFound = levelThreeInfo.tenSecondSolutionFound;
                         break;
 
                     default:
                         break;
                     }
 
-                    string secondSolutionWord = "didn't employ";
-                    if(secondSolutionFound) 
-                        secondSolutionWord = "employed";
+                    string tenSecondSolutionWord = "didn't employ";
+                    if(tenSecondSolutionFound) 
+                        tenSecondSolutionWord = "employed";
 
                     GUILayout.Label(levelName, jobPageTextBold);
-                    GUILayout.Label("You finished the job in " + TimeString(timeTaken) + ".\nYou " + secondSolutionWord + " a ten-second solution.\n", jobPageText);
+                    GUILayout.Label("You finished the job in " + TimeString(timeTaken) + ".\nYou " + tenSecondSolutionWord + " a ten-second solution.\n", jobPageText);
 
                 }
                 
